@@ -4,7 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using BoO;
 using BoO.lib.obj;
 using SdlDotNet.Graphics.Sprites;
 using Tao.Sdl;
