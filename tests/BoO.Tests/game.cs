@@ -18,6 +18,7 @@ namespace BoO.Tests {
 	/// and the working folder) and empty layers.
 	/// </summary>
 	public abstract class game : IDisposable {
+		string dir = Path.Combine(Path.GetTempPath(), "boo-" + Guid.NewGuid().ToString("N"));
 		protected static readonly string output_dir = Environment.CurrentDirectory;
 		protected const string main_block = "[Main]\nID = lv\n\n[Background]\nID = 0\nImage = bg.bmp\n\n";
 
@@ -26,9 +27,8 @@ namespace BoO.Tests {
 				Environment.SetEnvironmentVariable("SDL_VIDEODRIVER", "dummy");
 				SdlDotNet.Graphics.Video.SetVideoMode(800, 600, 32, false, false, false, false, true);
 			}
-			string _dir = Path.Combine(Path.GetTempPath(), "boo-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(_dir);
-			enter(_dir);
+			Directory.CreateDirectory(dir);
+			enter(dir);
 			level._background_images.Clear();
 			level._static_images.Clear();
 			level._above_images.Clear();
@@ -43,6 +43,7 @@ namespace BoO.Tests {
 
 		public void Dispose() {
 			Environment.CurrentDirectory = output_dir;
+			Directory.Delete(dir, true);
 		}
 
 		protected static void enter(string dir) {
