@@ -2,7 +2,6 @@
 // the members that src/ calls, handing on to Tao.Sdl and SDL 1.2.
 namespace SdlDotNet.Core {
 	using System;
-	using System.Collections.Generic;
 	using Tao.Sdl;
 	using SdlDotNet.Input;
 
@@ -22,7 +21,6 @@ namespace SdlDotNet.Core {
 		public static event EventHandler<QuitEventArgs> Quit;
 
 		public static int Fps {
-			get { return _fps; }
 			set { _fps = value; }
 		}
 

@@ -87,12 +87,10 @@ namespace SdlDotNet.Graphics {
 		}
 
 		public bool AlphaBlending {
-			get { return _alpha_blending; }
 			set { _alpha_blending = value; set_alpha(); }
 		}
 
 		public byte Alpha {
-			get { return _alpha; }
 			set { _alpha = value; set_alpha(); }
 		}
 
@@ -101,12 +99,10 @@ namespace SdlDotNet.Graphics {
 		}
 
 		public Color TransparentColor {
-			get { return _transparent_color; }
 			set { _transparent_color = value; set_color_key(); }
 		}
 
 		public bool Transparent {
-			get { return _transparent; }
 			set { _transparent = value; set_color_key(); }
 		}
 

@@ -61,7 +61,6 @@ namespace SdlDotNet.Graphics.Sprites {
 		}
 
 		public string CurrentAnimation {
-			get { return _current; }
 			set {
 				_current = value;
 				_start = Environment.TickCount;
@@ -70,7 +69,6 @@ namespace SdlDotNet.Graphics.Sprites {
 		}
 
 		public bool Animate {
-			get { return _animate; }
 			set { _animate = value; }
 		}
 
