@@ -237,9 +237,9 @@ namespace BoO
 
 				/// <summary>
 				/// Reads the map as blocks. A section header line starts a block, following lines
-				/// are collected, and a blank line hands the block to load_level_data. A block is
-				/// only loaded when a blank line follows it. If the file is missing, the
-				/// application is asked to quit, but execution continues to the reader here.
+				/// are collected, and a blank line or the end of the file hands the block to
+				/// load_level_data. If the file is missing, the application is asked to quit and
+				/// nothing is read.
 				/// </summary>
 				void load_level() {
 					string _map_path = Main.PROGRAM_ROOT_PATH + "/" + Main.map_dir + "/" + name + ".map";
@@ -248,6 +248,7 @@ namespace BoO
 					bool _start = false;
 					if (!File.Exists(_map_path)) {
 						Events.QuitApplication();
+						return;
 					}
 					StreamReader _reader = new StreamReader(_map_path);
 					string _line;
@@ -310,6 +311,9 @@ namespace BoO
 						}
 					}
 					_reader.Close();
+					if (_block != null) {
+						load_level_data(_type, _block.Trim());
+					}
 				}
 
 				/// <summary>

@@ -17,7 +17,7 @@ namespace BoO.Tests {
 		}
 
 		[Fact]
-		public void a_block_is_loaded_when_a_blank_line_follows_and_the_last_key_wins() {
+		public void a_block_is_loaded_when_a_blank_line_or_the_end_follows_and_the_last_key_wins() {
 			image("data/level/elsewhere/bg.bmp", 900, 700, Color.Red);
 			level _l = load("# a map\n[Main]\nID = elsewhere\n# a comment in a block\nID = lv\n\n"
 				+ "[Background]\nID = 0\nImage = bg.bmp\n\n"
@@ -26,7 +26,7 @@ namespace BoO.Tests {
 			_l.update_main();
 			Assert.Equal(new Rectangle(0, 0, 1600, 1200), share.map_size);
 			Assert.Empty(level._character_images);
-			Assert.Equal(new[] {new Rectangle(1, 1, 1, 1), new Rectangle(2, 2, 2, 2)}, level.collides);
+			Assert.Equal(new[] {new Rectangle(1, 1, 1, 1), new Rectangle(2, 2, 2, 2), new Rectangle(3, 3, 3, 3)}, level.collides);
 		}
 
 		[Fact]
