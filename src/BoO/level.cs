@@ -454,8 +454,10 @@ namespace BoO
 							string _root = Main.PROGRAM_ROOT_PATH + "/" + Main.obj_dir + "/" + _img;
 							SurfaceCollection _anim = new SurfaceCollection();
 							SurfaceCollection _anims = new SurfaceCollection();
-							if (!Directory.Exists(_root))
+							if (!Directory.Exists(_root)) {
 								Events.QuitApplication();
+								return;
+							}
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							// Every file in the image folder becomes one frame, in the order
@@ -613,8 +615,10 @@ namespace BoO
 						if (_id != null && _img != null) {
 							string _root = Main.PROGRAM_ROOT_PATH + "/" + Main.obj_dir + "/" + _img;
 							SurfaceCollection _anim = new SurfaceCollection();
-							if (!Directory.Exists(_root))
+							if (!Directory.Exists(_root)) {
 								Events.QuitApplication();
+								return;
+							}
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
@@ -690,8 +694,10 @@ namespace BoO
 						if (_id != null && _img != null) {
 							string _root = Main.PROGRAM_ROOT_PATH + "/" + Main.obj_dir + "/" + _img;
 							SurfaceCollection _anim = new SurfaceCollection();
-							if (!Directory.Exists(_root))
+							if (!Directory.Exists(_root)) {
 								Events.QuitApplication();
+								return;
+							}
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
@@ -765,8 +771,10 @@ namespace BoO
 						if (_id != null && _img != null) {
 							string _root = Main.PROGRAM_ROOT_PATH + "/" + Main.obj_dir + "/" + _img;
 							SurfaceCollection _anim = new SurfaceCollection();
-							if (!Directory.Exists(_root))
+							if (!Directory.Exists(_root)) {
 								Events.QuitApplication();
+								return;
+							}
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
