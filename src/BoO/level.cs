@@ -363,7 +363,9 @@ namespace BoO
 								_alpha = Convert.ToInt32(_alphaRegex.Match(_line).Groups[1].ToString());
 						}
 						if (_nr >= 0 && _img != null) {
-							Surface _sur = new Surface(data_dir + _img).Convert(SdlDotNet.Graphics.Video.Screen);
+							Surface _file_img = new Surface(data_dir + _img);
+							Surface _sur = _file_img.Convert(SdlDotNet.Graphics.Video.Screen);
+							_file_img.Dispose();
 							// Per-surface alpha is only turned on below 255. Alpha is matched as
 							// digits only, so values 0 to 254 are expected here for
 							// Convert.ToByte.
@@ -464,11 +466,15 @@ namespace BoO
 							// GetFiles returns them. Every frame after the first is added twice:
 							// three files give f0, f1, f1, f2, f2.
 							foreach (FileInfo _file in _info.GetFiles()) {
-								Surface _img1 = new Surface(_file.FullName).Convert(SdlDotNet.Graphics.Video.Screen);
+								Surface _file_img = new Surface(_file.FullName);
+								Surface _img1 = _file_img.Convert(SdlDotNet.Graphics.Video.Screen);
+								_file_img.Dispose();
 								// Clipping happens before the pixels of the same area are
 								// overwritten on _img1 below. Reversing the order would copy the
 								// painted colour into the clipped frame.
-								Surface _img2 = _img1.CreateSurfaceFromClipRectangle(_sur).Convert(SdlDotNet.Graphics.Video.Screen);
+								Surface _clip_img = _img1.CreateSurfaceFromClipRectangle(_sur);
+								Surface _img2 = _clip_img.Convert(SdlDotNet.Graphics.Video.Screen);
+								_clip_img.Dispose();
 								if (_alpha < 255) {
 									_img2.AlphaBlending = true;
 									_img2.Alpha = Convert.ToByte(_alpha);
@@ -622,7 +628,9 @@ namespace BoO
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
-								Surface _img1 = new Surface(_file.FullName).Convert(SdlDotNet.Graphics.Video.Screen);
+								Surface _file_img = new Surface(_file.FullName);
+								Surface _img1 = _file_img.Convert(SdlDotNet.Graphics.Video.Screen);
+								_file_img.Dispose();
 								if (_alpha < 255) {
 									_img1.AlphaBlending = true;
 									_img1.Alpha = Convert.ToByte(_alpha);
@@ -701,7 +709,9 @@ namespace BoO
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
-								Surface _img1 = new Surface(_file.FullName).Convert(SdlDotNet.Graphics.Video.Screen);
+								Surface _file_img = new Surface(_file.FullName);
+								Surface _img1 = _file_img.Convert(SdlDotNet.Graphics.Video.Screen);
+								_file_img.Dispose();
 								if (_alpha < 255) {
 									_img1.AlphaBlending = true;
 									_img1.Alpha = Convert.ToByte(_alpha);
@@ -778,7 +788,9 @@ namespace BoO
 							DirectoryInfo _info = new DirectoryInfo(_root);
 							int _cnt = 0;
 							foreach (FileInfo _file in _info.GetFiles()) {
-								Surface _img1 = new Surface(_file.FullName).Convert(SdlDotNet.Graphics.Video.Screen);
+								Surface _file_img = new Surface(_file.FullName);
+								Surface _img1 = _file_img.Convert(SdlDotNet.Graphics.Video.Screen);
+								_file_img.Dispose();
 								if (_alpha < 255) {
 									_img1.AlphaBlending = true;
 									_img1.Alpha = Convert.ToByte(_alpha);

@@ -39,7 +39,7 @@ namespace SdlDotNet.Graphics {
 	/// An SDL_Surface. Tao.Sdl declares SDL_Surface with pack 4, which misreads it on 64-bit
 	/// machines, so its fields are read at their native offsets.
 	/// </summary>
-	public class Surface {
+	public class Surface : IDisposable {
 		IntPtr _handle;
 		bool _alpha_blending;
 		byte _alpha = 255;
@@ -60,6 +60,13 @@ namespace SdlDotNet.Graphics {
 
 		public IntPtr Handle {
 			get { return _handle; }
+		}
+
+		/// <summary>
+		/// Frees the native surface.
+		/// </summary>
+		public void Dispose() {
+			Sdl.SDL_FreeSurface(_handle);
 		}
 
 		int flags {

@@ -72,7 +72,9 @@ namespace BoO.lib.obj {
 				int counter = 0;
 				foreach(FileInfo vanim in animdir.GetFiles()) { // here we hold all the images of the animation..
 					// Converting to the screen format once here avoids a conversion on every blit.
-					Surface imgscreenfmt = new Surface(vanim.FullName).Convert(SdlDotNet.Graphics.Video.Screen);
+					Surface imgfile = new Surface(vanim.FullName);
+					Surface imgscreenfmt = imgfile.Convert(SdlDotNet.Graphics.Video.Screen);
+					imgfile.Dispose();
 					// 255 means opaque, so alpha blending is turned on only below that.
 					if(alpha < 255) {
 						imgscreenfmt.AlphaBlending = true;
