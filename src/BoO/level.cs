@@ -837,7 +837,7 @@ namespace BoO
 								                              Convert.ToInt32(_colRegex.Match(_line).Groups[3].ToString()),
 								                              Convert.ToInt32(_colRegex.Match(_line).Groups[4].ToString())));
 						}
-						Console.WriteLine(ud_collides);
+						Console.WriteLine(String.Join(", ", ud_collides));
 					}
 				}
 			}
