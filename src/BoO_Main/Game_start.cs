@@ -134,7 +134,7 @@ namespace BoO_Main {
 			if(e.Scancode == 30) {
 				keyactions["button_1"] = true;
 			}
-			Console.WriteLine((int)e.Scancode);
+			Console.WriteLine(e.Scancode);
         }
         
         // handler for tick events

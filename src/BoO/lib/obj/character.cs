@@ -94,7 +94,7 @@ namespace BoO.lib.obj {
 				if(_sur.Count > 0) {
 					// The delay spreads one run of the animation over about a second, for example
 					// 1000 / 5 = 200 ms per frame.
-					this.set_anim(dir_name, _sur, Convert.ToInt32(1000 / _sur.Count));
+					this.set_anim(dir_name, _sur, 1000 / _sur.Count);
 				}
 			}
 		}
