@@ -419,7 +419,7 @@ namespace BoO
 						string _img = null;
 						string _repeat = null;
 						Point _pos = new Point();
-						Rectangle _sur = new Rectangle();
+						Rectangle _clip_rec = new Rectangle();
 						bool _collide = false;
 						bool _animate = false;
 						// Default delay of 500, used only when AnimateDelay is absent. An
@@ -445,17 +445,17 @@ namespace BoO
 								_pos = new Point(Convert.ToInt32(_posRegex.Match(_line).Groups[1].ToString()),
 								                 Convert.ToInt32(_posRegex.Match(_line).Groups[2].ToString()));
 							if (_colRegex.IsMatch(_line))
-								_sur = new Rectangle(Convert.ToInt32(_colRegex.Match(_line).Groups[1].ToString()),
-								                     Convert.ToInt32(_colRegex.Match(_line).Groups[2].ToString()),
-								                     Convert.ToInt32(_colRegex.Match(_line).Groups[3].ToString()),
-								                     Convert.ToInt32(_colRegex.Match(_line).Groups[4].ToString()));
+								_clip_rec = new Rectangle(Convert.ToInt32(_colRegex.Match(_line).Groups[1].ToString()),
+								                          Convert.ToInt32(_colRegex.Match(_line).Groups[2].ToString()),
+								                          Convert.ToInt32(_colRegex.Match(_line).Groups[3].ToString()),
+								                          Convert.ToInt32(_colRegex.Match(_line).Groups[4].ToString()));
 							if (_alphaRegex.IsMatch(_line))
 								_alpha = Convert.ToInt32(_alphaRegex.Match(_line).Groups[1].ToString());
 						}
 						if (_id != null && _img != null) {
 							string _root = Main.PROGRAM_ROOT_PATH + "/" + Main.obj_dir + "/" + _img;
 							SurfaceCollection _anim = new SurfaceCollection();
-							SurfaceCollection _anims = new SurfaceCollection();
+							SurfaceCollection _clip_anim = new SurfaceCollection();
 							if (!Directory.Exists(_root)) {
 								Events.QuitApplication();
 								return;
@@ -472,7 +472,7 @@ namespace BoO
 								// Clipping happens before the pixels of the same area are
 								// overwritten on _img1 below. Reversing the order would copy the
 								// painted colour into the clipped frame.
-								Surface _clip_img = _img1.CreateSurfaceFromClipRectangle(_sur);
+								Surface _clip_img = _img1.CreateSurfaceFromClipRectangle(_clip_rec);
 								Surface _img2 = _clip_img.Convert(SdlDotNet.Graphics.Video.Screen);
 								_clip_img.Dispose();
 								if (_alpha < 255) {
@@ -481,14 +481,14 @@ namespace BoO
 								}
 								_img2.TransparentColor = BoO_Config.Video.transparent_color;
 								_img2.Transparent = true;
-								_anims.Add(_img2);
+								_clip_anim.Add(_img2);
 								if (_cnt > 0) {
-									_anims.Add(_img2);
+									_clip_anim.Add(_img2);
 								}
 								// Fills the clipped rectangle on the full image, so that part only
 								// shows through the separate clipped object.
-								for (int _x = _sur.X; _x < _sur.X + _sur.Width; _x ++) {
-									for (int _y = _sur.Y; _y < _sur.Y + _sur.Height; _y ++) {
+								for (int _x = _clip_rec.X; _x < _clip_rec.X + _clip_rec.Width; _x ++) {
+									for (int _y = _clip_rec.Y; _y < _clip_rec.Y + _clip_rec.Height; _y ++) {
 										_img1.SetPixels(new Point(_x, _y), BoO_Config.Video.transparent_color_a);
 									}
 								}
@@ -514,9 +514,9 @@ namespace BoO
 									// offset. For example, Position 100,50 with a rectangle at
 									// 10,20 gives 110,70. This keeps it over the same spot in the
 									// full image.
-									Point _p3 = new Point(_pos.X + _sur.X, _pos.Y + _sur.Y);
+									Point _p3 = new Point(_pos.X + _clip_rec.X, _pos.Y + _clip_rec.Y);
 									objStatic _oi3 = new objStatic(true, _p3);
-									_oi3.set_anim("default", _anims, _delay);
+									_oi3.set_anim("default", _clip_anim, _delay);
 									_oi3.set_cur_anim("default");
 									_oi3.set_anim(_animate);
 									set_objStatic(_id, _oi3);
@@ -526,9 +526,9 @@ namespace BoO
 									_oi.set_anim(_animate);
 									set_objAbove(_id, _oi);
 								} else if (_collide) {
-									Point _p = new Point(_pos.X + _sur.X, _pos.Y + _sur.Y);
+									Point _p = new Point(_pos.X + _clip_rec.X, _pos.Y + _clip_rec.Y);
 									objAbove _oi = new objAbove(false, _p);
-									_oi.set_anim("default", _anims, _delay);
+									_oi.set_anim("default", _clip_anim, _delay);
 									_oi.set_cur_anim("default");
 									_oi.set_anim(_animate);
 									set_objAbove(_id, _oi);
@@ -548,8 +548,8 @@ namespace BoO
 								for (int _i = 0; _i < _repeat_time; _i ++) {
 									Point _xp = _pos;
 									Point _xp2 = _pos;
-									_xp2.X = _pos.X + _sur.X;
-									_xp2.Y = _pos.Y + _sur.Y;
+									_xp2.X = _pos.X + _clip_rec.X;
+									_xp2.Y = _pos.Y + _clip_rec.Y;
 									if (_repeat == "right") _xp.X += _i * _anim[0].Width;
 									else if (_repeat == "left") _xp.X -= _i * _anim[0].Width;
 									else if (_repeat == "down") _xp.Y += _i * _anim[0].Height;
@@ -567,7 +567,7 @@ namespace BoO
 										// elsewhere in the same layer throws on Add.
 										dict_objs.Add(_id + "_" + _i, _oi);
 										objStatic _oi2 = new objStatic(true, _xp2);
-										_oi2.set_anim("default", _anims, _delay);
+										_oi2.set_anim("default", _clip_anim, _delay);
 										_oi2.set_cur_anim("default");
 										_oi2.set_anim(_animate);
 										dict_objs2.Add(_id + "_" + _i, _oi2);
@@ -578,7 +578,7 @@ namespace BoO
 										_oi.set_anim(_animate);
 										dict_objs2.Add(_id + "_" + _i, _oi);
 										objAbove _oi2 = new objAbove(false, _xp2);
-										_oi2.set_anim("default", _anims, _delay);
+										_oi2.set_anim("default", _clip_anim, _delay);
 										_oi2.set_cur_anim("default");
 										_oi2.set_anim(_animate);
 										dict_objs.Add(_id + "_" + _i, _oi2);
